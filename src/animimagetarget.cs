@@ -235,8 +235,7 @@ public class animimagetarget : MonoBehaviour
                             stateIntro = STATEINTRO.POTONG;
                             
                         }
-                        // Blending unwashed also loses, but the state stays NYUCI, so further taps
-                        // on talenan are still accepted; only this blender collider is disabled.
+                        // Blending unwashed also loses, and the story ends as in the other endings.
                         if (hit.collider.name == "blender")
                         {
                             menang = menang + 1;
@@ -249,6 +248,7 @@ public class animimagetarget : MonoBehaviour
                             blender.SetActive(false);
                             snowwhiteblender.animation.Play("blending");
                             StartCoroutine("sakitperutlg");
+                            stateIntro = STATEINTRO.SELESAI;
                         }
                     }
                 }
