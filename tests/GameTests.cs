@@ -27,6 +27,20 @@ public class GameTests
             Assert.Contains(line, log);
     }
 
+    /// <summary>
+    /// Picks the apple, washes it or not, uses the tool at 0.04 s and waits for the ending.
+    /// </summary>
+    void Finish(bool washed, string tool)
+    {
+        Tap("Object003");
+        if (washed)
+            Tap("keranutama");
+        else
+            Player.Frame();
+        Tap(tool);
+        Player.Wait(12);
+    }
+
     [Fact]
     public void Greeting()
     {
@@ -76,13 +90,7 @@ public class GameTests
     [Theory, InlineData(true), InlineData(false)]
     public void Cut(bool washed)
     {
-        Tap("Object003");
-        if (washed)
-            Tap("keranutama");
-        else
-            Player.Frame();
-        Tap("talenan");
-        Player.Wait(12);
+        Finish(washed, "talenan");
         Saw("0.04 snowwhitemotong plays motongapple", "0.04 apple shown");
         Saw(washed
             ? new[] { "9.04 camerascene4 shown", "9.04 snowmotongmenang plays makan", "9.04 sound menanglg plays" }
@@ -92,13 +100,7 @@ public class GameTests
     [Theory, InlineData(true), InlineData(false)]
     public void BlendThenReplay(bool washed)
     {
-        Tap("Object003");
-        if (washed)
-            Tap("keranutama");
-        else
-            Player.Frame();
-        Tap("blender");
-        Player.Wait(12);
+        Finish(washed, "blender");
         Tap("replay1");
         Saw("0.04 blender hidden", "0.04 gelas hidden", "0.04 tutpblender hidden", "0.04 snowwhiteblender plays blending",
             "12.06 level 0 loaded");
