@@ -4,7 +4,7 @@ using Xunit;
 
 /// <summary>
 /// One test a job of the story, on the example's level 0, through the stand-in's frames and taps.
-/// Each frame takes 20 ms, so the n-th tap of a test comes at (n - 1) * 0.02 s.
+/// Each frame takes 20 ms, so the n-th frame of a test runs at (n - 1) * 0.02 s.
 /// </summary>
 public class GameTests
 {

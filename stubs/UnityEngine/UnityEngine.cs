@@ -55,7 +55,7 @@ namespace UnityEngine
             Input.tapped = tap != null;
             Input.mousePosition = tap ?? Input.mousePosition;
             Input.key = key;
-            var scripts = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+            var scripts = Active<MonoBehaviour>().ToList();
             foreach (var script in scripts.Where(s => !s.started))
             {
                 script.started = true;
@@ -82,6 +82,14 @@ namespace UnityEngine
         {
             for (int end = now + (int)(seconds * 1000); now < end && !quit;)
                 Frame();
+        }
+
+        /// <summary>
+        /// The components of type T on objects that are active, with all their parents.
+        /// </summary>
+        internal static IEnumerable<T> Active<T>()
+        {
+            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>();
         }
 
         internal static void Run(IEnumerator routine)
@@ -198,7 +206,6 @@ namespace UnityEngine
             Player.objects.Add(this);
         }
 
-        public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public Animation animation => GetComponent<Animation>();
         public AudioSource audio => GetComponent<AudioSource>();
@@ -343,7 +350,7 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit();
             float nearest = float.PositiveInfinity;
-            foreach (var box in Player.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<BoxCollider>().Where(b => b.enabled))
+            foreach (var box in Player.Active<BoxCollider>().Where(b => b.enabled))
             {
                 float near = 0, far = nearest;
                 for (int axis = 0; axis < 3; axis++)
@@ -355,8 +362,9 @@ namespace UnityEngine
                             far = -1;
                         continue;
                     }
-                    near = Math.Max(near, Math.Min((-half - from) / step, (half - from) / step));
-                    far = Math.Min(far, Math.Max((-half - from) / step, (half - from) / step));
+                    float enter = (-half - from) / step, leave = (half - from) / step;
+                    near = Math.Max(near, Math.Min(enter, leave));
+                    far = Math.Min(far, Math.Max(enter, leave));
                 }
                 if (near <= far)
                 {
