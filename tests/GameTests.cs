@@ -124,9 +124,11 @@ public class GameTests
     [Fact]
     public void NarratorTap()
     {
+        Tap("Object002");
+        Assert.Equal(new[] { "0.00 level 0 loaded" }, log);
         Player.Wait(2);
         Tap("Object002");
-        Saw("2.00 narator plays hai", "2.00 sound salam stops", "2.00 sound salam plays");
+        Saw("2.02 narator plays hai", "2.02 sound salam stops", "2.02 sound salam plays");
     }
 
     [Fact]
