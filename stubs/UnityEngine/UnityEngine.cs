@@ -65,8 +65,6 @@ namespace UnityEngine
                 script.Call("Update");
             foreach (var routine in routines.Where(r => r.Value <= now).Select(r => r.Key).ToList())
                 Run(routine);
-            Input.tapped = false;
-            Input.key = KeyCode.None;
             if (pending is int level)
             {
                 pending = null;
