@@ -71,8 +71,8 @@ public class animimagetarget : MonoBehaviour
 	}
     /// <summary>
     /// Greets after a 1 second delay, ducks the music to 0.7 while the greeting speaks, then
-    /// restores full volume 27 seconds later. A later kedetek call can lower the volume to 0.2, but
-    /// this coroutine still sets it back to 1 when it finishes.
+    /// restores full volume 27 seconds later. A kedetek call stops whatever of this is still to come,
+    /// so the music stays at the 0.2 that kedetek sets.
     /// </summary>
     IEnumerator playSalam()
     {
@@ -87,11 +87,12 @@ public class animimagetarget : MonoBehaviour
         musik.volume = 1f;
     }
     /// <summary>
-    /// Called when the printed target is found: ducks music to 0.2 and hides the narrator before
-    /// any tap handling begins.
+    /// Called when the printed target is found: stops a pending greeting, ducks music to 0.2 and
+    /// hides the narrator before any tap handling begins.
     /// </summary>
     public void kedetek()
     {
+        StopCoroutine("playSalam");
         musik.volume = 0.2f;
         narator.SetActive(false);
         salam.Stop();

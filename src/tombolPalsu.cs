@@ -43,8 +43,9 @@ public class tombolPalsu : MonoBehaviour
 					narator.animation.Stop("salambebi");
                     _man.audio.Play();
 					narator.animation.Play("salambebi");
-					// Repeated taps start extra coroutines, and each one resets the volume 13
-					// seconds after its own tap.
+					// A repeated tap stops the earlier coroutine, so the volume is reset 13
+					// seconds after the last tap.
+					StopCoroutine("yaudah");
 					StartCoroutine("yaudah");
 				}
             }

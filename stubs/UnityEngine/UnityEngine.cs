@@ -18,7 +18,7 @@ namespace UnityEngine
         public static bool quit;
         internal static int? pending;
         internal static List<GameObject> objects = new List<GameObject>();
-        static Dictionary<IEnumerator, int> routines = new Dictionary<IEnumerator, int>();
+        internal static Dictionary<IEnumerator, int> routines = new Dictionary<IEnumerator, int>();
         static Action[] levels;
         static int now;
 
@@ -249,6 +249,7 @@ namespace UnityEngine
     public class MonoBehaviour : Component
     {
         internal bool started;
+        readonly Dictionary<IEnumerator, string> coroutines = new Dictionary<IEnumerator, string>();
 
         internal object Call(string method)
         {
@@ -257,7 +258,21 @@ namespace UnityEngine
 
         public void StartCoroutine(string methodName)
         {
-            Player.Run((IEnumerator)Call(methodName));
+            var routine = (IEnumerator)Call(methodName);
+            coroutines[routine] = methodName;
+            Player.Run(routine);
+        }
+
+        /// <summary>
+        /// Stops each coroutine of this script that StartCoroutine started under that name.
+        /// </summary>
+        public void StopCoroutine(string methodName)
+        {
+            foreach (var routine in coroutines.Where(c => c.Value == methodName).Select(c => c.Key).ToList())
+            {
+                coroutines.Remove(routine);
+                Player.routines.Remove(routine);
+            }
         }
     }
 
