@@ -137,7 +137,7 @@ public class animimagetarget : MonoBehaviour
     /// <summary>
     /// Winning blend ending, reached only through the washed path.
     /// </summary>
-    IEnumerator motongapple()
+    IEnumerator menangblender()
     {
         yield return new WaitForSeconds(11f);
         camerascene3.SetActive(true);
@@ -287,7 +287,7 @@ public class animimagetarget : MonoBehaviour
                             blender.SetActive(false);
                             snowwhiteblender.animation.Play("blending");
                             StartCoroutine("airberubah");
-                            StartCoroutine("motongapple");
+                            StartCoroutine("menangblender");
                             stateIntro = STATEINTRO.SELESAI;
                         }
                     }
