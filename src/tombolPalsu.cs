@@ -17,7 +17,7 @@ public class tombolPalsu : MonoBehaviour
 	
 	public Camera nyoba;
 
-	IEnumerator yaudah()
+	IEnumerator restoreVolume()
 	{
 		yield return new WaitForSeconds(13f);
 		musik.volume = 1f;
@@ -45,8 +45,8 @@ public class tombolPalsu : MonoBehaviour
 					narator.animation.Play("salambebi");
 					// A repeated tap stops the earlier coroutine, so the volume is reset 13
 					// seconds after the last tap.
-					StopCoroutine("yaudah");
-					StartCoroutine("yaudah");
+					StopCoroutine("restoreVolume");
+					StartCoroutine("restoreVolume");
 				}
             }
         }
